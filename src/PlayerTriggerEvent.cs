@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+public class PlayerTriggerEvent : MonoBehaviour
+{
+    public void CameraFolllow()
+    {
+        // Needs an object tagged Player in the scene, or this throws.
+        CameraCtrl.instance.target = GameObject.FindGameObjectWithTag("Player").transform;
+    }
+
+    public void Win(){
+        // Counts the level as done before going back to scene 0.
+        LevelChecker.finish_level++;
+        SceneManager.LoadScene(0);
+    }
+}
