@@ -1,0 +1,7 @@
+public enum BubbleColor
+{
+    White,
+    Green,
+    Grey,
+    Other
+}

@@ -1,0 +1,4 @@
+public class LevelChecker
+{
+    public static int finish_level;
+}
