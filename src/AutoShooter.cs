@@ -12,6 +12,20 @@ public class AutoShooter : MonoBehaviour
     public float shootInterval = 1;
     public Vector2 speed = Vector2.one;
     public System.Collections.Generic.List<string> texts = new() { "Test" };
+    float timer;
+    int shots;
+
+    // Every shootInterval seconds, shootTimes times in all, fires at the player.
+    void Update()
+    {
+        timer += Time.deltaTime;
+        if (shots < shootTimes && timer >= shootInterval)
+        {
+            timer = 0;
+            shots++;
+            Shoot(GameObject.FindGameObjectWithTag("Player").transform.position);
+        }
+    }
 
     private Bubble CreateBubble()
     {
