@@ -107,6 +107,6 @@ public class BubbleTests
         Run(300);
         Assert.Equal(3, Printed("sound JumpDown"));
         Assert.Equal(7, player.textCount);
-        Assert.Empty(All<Bubble>().Where(b => b.Color == BubbleColor.Other));
+        Assert.DoesNotContain(All<Bubble>(), b => b.Color == BubbleColor.Other);
     }
 }
