@@ -46,9 +46,10 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            var colliders = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            var active = Engine.Objects;
+            var colliders = active.SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
             var bodies = colliders.ToDictionary(c => c, c => c.GetComponentInParent<Rigidbody2D>());
-            foreach (var body in GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
+            foreach (var body in active.SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
             {
                 body.velocity += Vector2.down * (9.81f * body.gravityScale * Time.deltaTime);
                 body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
