@@ -76,7 +76,7 @@ public class Character : MonoBehaviour
                         // Colliders stay off until each punch completes, so neither letter is hit
                         // again mid-animation.
                         otherChar.collider2d.enabled = false;
-                        transform.DOPunchScale(vector3 * scalerMax, 0.1f, 10)
+                        otherChar.transform.DOPunchScale(vector3 * scalerMax, 0.1f, 10)
                             .OnComplete(() =>
                             {
                                 otherChar.Destroy();
