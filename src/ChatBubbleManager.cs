@@ -16,8 +16,8 @@ public class ChatBubbleManager : MonoBehaviour
     public int index = 0;
     public static ChatBubbleManager Instance;
     /// <summary>
-    /// Static and shared by every manager, so a bubble from any scene's list can trigger the next
-    /// spawn.
+    /// Static and shared by every manager; Awake clears it, so a bubble that left in an earlier scene
+    /// doesn't trigger a spawn in the next.
     /// </summary>
     public static int addCount = 0;
     public List<GameObject> waitList;
@@ -29,6 +29,7 @@ public class ChatBubbleManager : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        addCount = 0;
         charaList = new List<int>();
         waitList = new List<GameObject>();
         for (int i = 0; i < sList.Count; i++)
