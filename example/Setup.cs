@@ -38,6 +38,7 @@ public static class Setup
         foreach (var side in new[] { "L1", "R1", "L2", "R2" })
         {
             var chat = Make("ChatBubble_Para" + side, null, 0, 0, typeof(ChatBubbleBehaviour));
+            chat.GetComponent<ChatBubbleBehaviour>().ascendingSpeed = 1;
             Make("Bubble", chat.transform, 0, 0, typeof(SpriteRenderer));
             Make("Text", chat.transform, 0, 0, typeof(RectTransform), typeof(TextMeshPro));
             Resources.Add("ChatBubble_Paraver/ChatBubble_Para" + side, chat);
