@@ -70,11 +70,11 @@ public class ChatBubbleManager : MonoBehaviour
             {
                 if (charaList[index] == -1)
                 {
-                    newChatBubble = newChatBubble = Resources.Load<GameObject>("ChatBubble_Paraver/ChatBubble_ParaL2");
+                    newChatBubble = Resources.Load<GameObject>("ChatBubble_Paraver/ChatBubble_ParaL2");
                 }
                 else
                 {
-                    newChatBubble = newChatBubble = Resources.Load<GameObject>("ChatBubble_Paraver/ChatBubble_ParaR2");
+                    newChatBubble = Resources.Load<GameObject>("ChatBubble_Paraver/ChatBubble_ParaR2");
                 }
             }
             // The prefab asset is edited before Instantiate, so these size and text settings are
@@ -151,11 +151,11 @@ public class ChatBubbleManager : MonoBehaviour
             {
                 if (charaList[index] == -1)
                 {
-                    newChatBubble = newChatBubble = Resources.Load<GameObject>("ChatBubble_Paraver/ChatBubble_ParaL2");
+                    newChatBubble = Resources.Load<GameObject>("ChatBubble_Paraver/ChatBubble_ParaL2");
                 }
                 else
                 {
-                    newChatBubble = newChatBubble = Resources.Load<GameObject>("ChatBubble_Paraver/ChatBubble_ParaR2");
+                    newChatBubble = Resources.Load<GameObject>("ChatBubble_Paraver/ChatBubble_ParaR2");
                 }
             }
 
