@@ -37,7 +37,7 @@ public class ChatBubbleManager : MonoBehaviour
             int num = i % 2 == 0 ? -1 : 1;
             charaList.Add(num);
         }
-        InitializeSene();
+        InitializeScene();
     }
 
     // Update is called once per frame
@@ -100,7 +100,7 @@ public class ChatBubbleManager : MonoBehaviour
             textRect.sizeDelta = forText;
 
             // Stacks below lastChatBubble, one unit below the bottom of its bubble sprite;
-            // lastChatBubble must already exist, which InitializeSene ensures when sList isn't
+            // lastChatBubble must already exist, which InitializeScene ensures when sList isn't
             // empty.
             var targetPos = new Vector3(8f * charaList[index], (((lastChatBubble.transform.position - transform.position).y) - (lastChatBubble.transform.Find("Bubble").GetComponent<SpriteRenderer>().size.y)) - 1, 0) + transform.position;
             lastChatBubble = Instantiate(newChatBubble, targetPos, Quaternion.identity);
@@ -126,7 +126,7 @@ public class ChatBubbleManager : MonoBehaviour
     /// Fills the screen at load with motionless bubbles until one lands more than 5 units below the
     /// manager; the rest spawn later in Update.
     /// </summary>
-    private void InitializeSene()
+    private void InitializeScene()
     {
         while (index < sList.Count)
         {
