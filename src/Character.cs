@@ -72,20 +72,20 @@ public class Character : MonoBehaviour
 
                         var scalerMax = 3f;
 
-                        var vector3 = otherChar.transform.localScale;
+                        var scale = otherChar.transform.localScale;
                         // Colliders stay off until each punch completes, so neither letter is hit
                         // again mid-animation.
                         otherChar.collider2d.enabled = false;
-                        otherChar.transform.DOPunchScale(vector3 * scalerMax, 0.1f, 10)
+                        otherChar.transform.DOPunchScale(scale * scalerMax, 0.1f, 10)
                             .OnComplete(() =>
                             {
                                 otherChar.Destroy();
                                 otherChar.collider2d.enabled = true;
                             });
 
-                        vector3 = transform.localScale;
+                        scale = transform.localScale;
                         collider2d.enabled = false;
-                        transform.DOPunchScale(vector3 * scalerMax, 0.1f, 10)
+                        transform.DOPunchScale(scale * scalerMax, 0.1f, 10)
                             .OnComplete(() =>
                             {
                                 Destroy();
