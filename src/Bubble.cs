@@ -102,7 +102,7 @@ public class Bubble : MonoBehaviour
         sub_items.ForEach(item => DestroyImmediate(item.gameObject));
         sub_items.Clear();
 
-        for (int i = 0; i < (text.Length); i++)
+        for (int i = 0; i < text.Length; i++)
         {
             var item = Instantiate(characterPrefab, transform);
             sub_items.Add(item);
@@ -174,8 +174,8 @@ public class Bubble : MonoBehaviour
         foreach (var item in sub_items)
         {
             var local_pos = item.transform.localPosition;
-            min = Vector2.Min(min, (Vector2)local_pos);
-            max = Vector2.Max(max, (Vector2)local_pos);
+            min = Vector2.Min(min, local_pos);
+            max = Vector2.Max(max, local_pos);
         }
 
         var sub = max - min;
