@@ -69,10 +69,10 @@ public class BubbleBackground : MonoBehaviour
         {
             case BubbleColor.White:
                 spriteRenderer.color = Color.white;
-                gameObject.layer = 10;
+                gameObject.layer = (int)Layer.White_Bubble;
                 break;
             case BubbleColor.Green:
-                gameObject.layer = 11;
+                gameObject.layer = (int)Layer.Green_Bubble;
                 spriteRenderer.color = Color.green;
                 break;
             case BubbleColor.Grey:
