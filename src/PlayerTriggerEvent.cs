@@ -9,8 +9,8 @@ public class PlayerTriggerEvent : MonoBehaviour
     }
 
     public void Win(){
-        // Counts the level as done before going back to scene 0.
+        // Counts the level as done before going back to the menu.
         LevelChecker.finish_level++;
-        SceneManager.LoadScene(0);
+        SceneManager.LoadScene((int)SceneIndex.Menu);
     }
 }
