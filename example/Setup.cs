@@ -74,7 +74,7 @@ public static class Setup
     static void Level1(Transform scene)
     {
         Ground(scene);
-        var player = Player(scene, 0);
+        Player(scene, 0);
 
         var chat = Make("ChatBubbleManagerLevel_1", scene, 0, 0, typeof(ChatBubbleManager)).GetComponent<ChatBubbleManager>();
         chat.sList = new List<string> { "Hi there!", "Who are you?", "I carry plus signs.", "Shoot them in a bubble of your colour and it sticks.",
